@@ -1,0 +1,8 @@
+/// <summary>
+/// Items link themselves into a doubly linked list through prev and next.
+/// </summary>
+public interface IEZLinkedListItem<T>
+{
+    T prev { get; set; }
+    T next { get; set; }
+}
