@@ -95,8 +95,7 @@ public class ClickablePlaneScript : MonoBehaviour
 		{
 			for(int i=0; i<Input.touchCount; i++)
 			{
-				// fingerId 100 passes this check yet is outside the 100-entry array.
-				if(Input.touches[i].fingerId > 100)
+				if(Input.touches[i].fingerId >= 100)
 				{
 					Debug.LogError("Warning : ClickablePlane - FingerID exceeded 100 !");
 					break;
