@@ -79,8 +79,7 @@ public class MenuTests : SceneTest
 		Assert.True(navigator._backButton.renderer.enabled);
 		Assert.True(navigator._backButton.enabled);
 		Assert.True(homeButton["buttonEntrance"].enabled);
-		Down(-2, 4);
-		Up(-2, 4);
+		Click(-2, 4);
 		Frames(60);
 		Assert.True(home.enabled);
 		Assert.False(options.enabled);
@@ -99,8 +98,7 @@ public class MenuTests : SceneTest
 		Player.Key(KeyCode.Escape);
 		Frames(60);
 		Assert.Same(options, navigator._currentMenu);
-		Down(2, 4);
-		Up(2, 4);
+		Click(2, 4);
 		Frames(60);
 		Assert.Same(home, navigator._currentMenu);
 	}
@@ -124,13 +122,11 @@ public class MenuTests : SceneTest
 		}
 		for (int i = 0; i < 2; i++)
 		{
-			Down(-2, 4);
-			Up(-2, 4);
+			Click(-2, 4);
 			Frames(60);
 		}
 		Assert.Same(first, navigator._currentMenu);
-		Down(-2, 4);
-		Up(-2, 4);
+		Click(-2, 4);
 		Frames(60);
 		Assert.Same(third, navigator._currentMenu);
 	}

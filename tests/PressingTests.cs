@@ -50,8 +50,7 @@ public class PressingTests : SceneTest
 		Func<string> events = Record(plane);
 		Player.Frame();
 		ClickablePlaneScript.ClickAuthorized = false;
-		Down(0, 0);
-		Up(0, 0);
+		Click(0, 0);
 		Assert.Equal("", events());
 		ClickablePlaneScript.ClickAuthorized = true;
 		Down(0, 0);
@@ -92,8 +91,7 @@ public class PressingTests : SceneTest
 		button.AddComponent<BoxCollider>();
 		button.AddComponent<ClickableHandlersScript>();
 		Player.Frame();
-		Down(0, 0);
-		Up(0, 0);
+		Click(0, 0);
 		Assert.EndsWith("I'm Down Clicked :Debug\nI'm Up Clicked :Debug\nI'm Full Clicked :Debug\n", _log.ToString());
 	}
 
@@ -103,11 +101,9 @@ public class PressingTests : SceneTest
 		var toggle = Plane("Sound", 0, 0).AddComponent<ToggleablePlaneScript>();
 		Func<string> events = Record(toggle);
 		Player.Frame();
-		Down(0, 0);
-		Up(0, 0);
+		Click(0, 0);
 		Assert.True(toggle.IsToggled);
-		Down(0, 0);
-		Up(0, 0);
+		Click(0, 0);
 		Assert.False(toggle.IsToggled);
 		Down(0, 0);
 		Up(2, 2);
@@ -189,8 +185,7 @@ public class PressingTests : SceneTest
 		PackedSprite sprite = SpriteButton(toggle, "pushed");
 		Player.Frame();
 		Assert.Equal("pushed", sprite.CurrentAnim.name);
-		Down(0, 0);
-		Up(0, 0);
+		Click(0, 0);
 		Assert.False(toggle.IsToggled);
 		Assert.Equal("pushed", sprite.CurrentAnim.name);
 	}
@@ -204,12 +199,10 @@ public class PressingTests : SceneTest
 		var focus = field.AddComponent<FocusableScript>();
 		focus._focusedMaterial = focused;
 		Player.Frame();
-		Down(0, 0);
-		Up(0, 0);
+		Click(0, 0);
 		Assert.True(focus.GotFocus);
 		Assert.Same(focused, field.renderer.material);
-		Down(2, 2);
-		Up(2, 2);
+		Click(2, 2);
 		Assert.False(focus.GotFocus);
 		Assert.Same(normal, field.renderer.material);
 		focus.ManualFocus();
@@ -226,8 +219,7 @@ public class PressingTests : SceneTest
 		script._nextScene = "Game";
 		script._skipOnClick = false;
 		Player.Frame();
-		Down(0, 0);
-		Up(0, 0);
+		Click(0, 0);
 		Assert.Equal("", Application.loadedLevelName);
 		script.ChangeScene();
 		Assert.Equal("Game", Application.loadedLevelName);
@@ -240,8 +232,7 @@ public class PressingTests : SceneTest
 		splash.AddComponent<ClickablePlaneScript>();
 		splash.AddComponent<SplashInAndOutAndChangeSceneScript>()._nextScene = "Game";
 		Player.Frame();
-		Down(0, 0);
-		Up(0, 0);
+		Click(0, 0);
 		Assert.Equal("Game", Application.loadedLevelName);
 	}
 }

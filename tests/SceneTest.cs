@@ -64,6 +64,12 @@ public abstract class SceneTest : IDisposable
 		Player.Frame();
 	}
 
+	protected static void Click(float x, float y)
+	{
+		Down(x, y);
+		Up(x, y);
+	}
+
 	protected static void Touch(int finger, TouchPhase phase, float x, float y)
 	{
 		Player.Touch(finger, phase, 225 + 80 * x, 400 + 80 * y);

@@ -135,8 +135,8 @@ namespace UnityEngine
 			this.size = size;
 		}
 
-		public Vector3 center { get; set; }
-		public Vector3 size { get; set; }
+		public Vector3 center { get; private set; }
+		public Vector3 size { get; private set; }
 		public Vector3 min { get { return center - size / 2; } }
 		public Vector3 max { get { return center + size / 2; } }
 

@@ -12,7 +12,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float orthographicSize { get; set; } = 5;
+		public float orthographicSize { get; } = 5;
 
 		public TransparencySortMode transparencySortMode { get; set; }
 
@@ -155,7 +155,7 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 center { get; set; }
-		public Vector3 size { get; set; } = new Vector3(1, 1, 1);
+		public Vector3 size { get; } = new Vector3(1, 1, 1);
 
 		public override Bounds bounds
 		{
