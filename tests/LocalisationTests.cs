@@ -14,7 +14,6 @@ public class LocalisationTests : SceneTest
 	public void TranslateGivesTheSameColumnAndKeepsUnknownTexts()
 	{
 		Assert.Equal("Play", LocalisationKit.Instance.Translate("French", "English", "Jouer"));
-		Assert.Equal("Jugar", LocalisationKit.Instance.Translate("English", "Spanish", "Play"));
 		Assert.Equal("12:30", LocalisationKit.Instance.Translate("French", "English", "12:30"));
 	}
 

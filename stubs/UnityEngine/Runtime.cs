@@ -79,7 +79,7 @@ namespace UnityEngine
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
-			return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) { name = path } : null;
+			return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) : null;
 		}
 
 		/// <summary>
