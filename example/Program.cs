@@ -211,10 +211,12 @@ public static class Program
 		// Splash: a click loads the next scene; its texture cycles.
 		GameObject splash = Button<ClickablePlaneScript>("Splash", 0.6f, 1.5f).gameObject;
 		splash.AddComponent<SplashInAndOutAndChangeSceneScript>()._nextScene = "Game";
+		splash.SetActive(false);
 		var frames = splash.AddComponent<GIFLikeTextureAnimationScript>();
 		frames._switchingTextures = new[] { new Texture2D(64, 32) { name = "Splash1" }, new Texture2D(64, 32) { name = "Splash2" }, new Texture2D(64, 32) { name = "Splash3" } };
 		frames._timeBetweenTextures = 0.5f;
 		frames._looping = true;
+		splash.SetActive(true);
 
 		// Placement for other screen ratios.
 		GameObject centered = Plane("CenterAdjusted", 1.8f, 1.5f);

@@ -86,8 +86,9 @@ public class AutoMeshPlacementAdjustmentScript : AffectedByRatioScript
 		}
 		else
 		{
-			// This branch never copies the camera position, so it always uses the stored
-			// _referenceViewPosition.
+			if (this._useMainCamera)
+				this._referenceViewPosition = Camera.main.transform.position;
+
 			float sign = Mathf.Sign(_referenceViewPosition.x - transform.position.x);
 
 			if (sign == 1)

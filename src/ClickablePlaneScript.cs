@@ -274,7 +274,9 @@ public class ClickablePlaneScript : MonoBehaviour
 	
 	public IEnumerator ManualClickUp()
 	{
-		ExternalClickedUp();
+		// Subclasses that override the events leave this class's own event without handlers.
+		if(ExternalClickedUp != null)
+			ExternalClickedUp();
 		yield return null;
 	}
 }

@@ -44,7 +44,7 @@ public class DraggableMenuScript : MonoBehaviour {
 		};
 		// Releasing clears the list of suppressed planes so the next drag can suppress again, then
 		// resumes scrolling from wherever the drag left the panel.
-		_cps.ClickedUp += delegate {
+		System.Action release = delegate {
 			if(_desactivatedClickablePlanes!=null) {
 				_desactivatedClickablePlanes = null;
 			}
@@ -52,6 +52,13 @@ public class DraggableMenuScript : MonoBehaviour {
 			if(_autoScroll) {
 				CreateScrollAnimation();
 				animation.Play("ScrollAnimation");
+			}
+		};
+		_cps.ClickedUp += release;
+		// A release off the panel ends a drag the same way.
+		_cps.ExternalClickedUp += delegate {
+			if(_dragMode) {
+				release();
 			}
 		};
 		
@@ -139,12 +146,12 @@ public class DraggableMenuScript : MonoBehaviour {
         || Mathf.Sign(_distance.z)*transform.localPosition.z > Mathf.Sign(_distance.z)*(_endPosition.z*(1-0.01f))
         || Mathf.Sign(_distance.z)*transform.localPosition.z < Mathf.Sign(_distance.z)*_beginPosition.z
         ) {
-            // Clamping uses world position while the test uses local position, so the two only
-            // agree when the parent has no offset.
-            transform.position = new Vector3(
-				Mathf.Clamp(transform.position.x, Mathf.Sign(_distance.x)<0?_endPosition.x:_beginPosition.x, Mathf.Sign(_distance.x)<0?_beginPosition.x:_endPosition.x),
-				Mathf.Clamp(transform.position.y, Mathf.Sign(_distance.y)<0?_endPosition.y:_beginPosition.y, Mathf.Sign(_distance.y)<0?_beginPosition.y:_endPosition.y),
-				Mathf.Clamp(transform.position.z, Mathf.Sign(_distance.z)<0?_endPosition.z:_beginPosition.z, Mathf.Sign(_distance.z)<0?_beginPosition.z:_endPosition.z)
+            // Clamped in local space, like the test above and the scroll clip, so a moved parent
+            // keeps the bounds.
+            transform.localPosition = new Vector3(
+				Mathf.Clamp(transform.localPosition.x, Mathf.Sign(_distance.x)<0?_endPosition.x:_beginPosition.x, Mathf.Sign(_distance.x)<0?_beginPosition.x:_endPosition.x),
+				Mathf.Clamp(transform.localPosition.y, Mathf.Sign(_distance.y)<0?_endPosition.y:_beginPosition.y, Mathf.Sign(_distance.y)<0?_beginPosition.y:_endPosition.y),
+				Mathf.Clamp(transform.localPosition.z, Mathf.Sign(_distance.z)<0?_endPosition.z:_beginPosition.z, Mathf.Sign(_distance.z)<0?_beginPosition.z:_endPosition.z)
 			);
 		}
 	}

@@ -36,6 +36,9 @@ public class GIFLikeTextureAnimationScript : MonoBehaviour
 		_lastSwitchTime = Time.time;
 		
 		_currentIndex = 0;
+		// The first texture shows at once; each interval then moves to the next.
+		if (_switchingTextures.Length > 0)
+			_currentMaterial.mainTexture = _switchingTextures[0];
 	}
 	
 	void Update()
@@ -46,7 +49,6 @@ public class GIFLikeTextureAnimationScript : MonoBehaviour
 		{
 			_lastSwitchTime += _timeBetweenTextures;
 			
-			// Index 0 is never assigned on enable; the first texture set is index 1.
 			_currentIndex += 1;
 			
 			if (_currentIndex >= _switchingTextures.Length)

@@ -64,14 +64,14 @@ public class LocalisationKit
                 {
                     continue;
                 }
-                // A text repeated within one row is logged with its column, then the Add below
-                // throws.
+                // A text repeated within one row is logged with its column; its later column then
+                // wins.
                 if (_languagesInverted[currentLanguage.Head].ContainsKey(currentLanguage.Tail.ElementAt(i)))
                 {
                     Debug.Log(currentLanguage.Head + "   " + i + "   -   " + currentLanguage.Tail.ElementAt(i));
                 }
-                _languagesInverted[currentLanguage.Head].Add(currentLanguage.Tail.ElementAt(i), english.Tail.ElementAt(i));
-                _languages[currentLanguage.Head].Add(english.Tail.ElementAt(i), currentLanguage.Tail.ElementAt(i));
+                _languagesInverted[currentLanguage.Head][currentLanguage.Tail.ElementAt(i)] = english.Tail.ElementAt(i);
+                _languages[currentLanguage.Head][english.Tail.ElementAt(i)] = currentLanguage.Tail.ElementAt(i);
             }
         }
     }
@@ -88,9 +88,11 @@ public class LocalisationKit
         {
             return translatedText;
         }
-        // This instruction DON'T TOUCH !!!
-        // It means the language we want to translate IS BROCKEN !
-        // And it's not beautiful at all !
+        // A text whose cell is empty in the target language also comes back unchanged.
+        if (!_languages[secondLanguage].ContainsKey(translatedText))
+        {
+            return text;
+        }
         return _languages[secondLanguage][translatedText];
     }
 

@@ -33,9 +33,9 @@ public class MenuNavigationScript : MonoBehaviour {
 	public static MenuNavigationScript Instance {
 		get {
 			if(_instance == null) {
-				// Creating a MonoBehaviour with new leaves it unattached to any GameObject; the
-				// instance exists only through the constructor's assignment.
-				new MenuNavigationScript();
+				// With no navigator in the scene, one is added on a new GameObject; the
+				// constructor assigns the instance.
+				new GameObject("MenuNavigation").AddComponent<MenuNavigationScript>();
 			}
 			return _instance;
 		}
@@ -71,9 +71,12 @@ public class MenuNavigationScript : MonoBehaviour {
 		
 		// Start on the last remembered menu
 		if(!_lastMenu.Equals(string.Empty)) {
-			// The remembered name is looked up by GameObject name, so renaming a menu object
-			// breaks the restore.
-			_currentMenu = GameObject.Find(_lastMenu).GetComponent<MenuGroupScript>();
+			// The remembered name is looked up by GameObject name; a name missing from this scene
+			// keeps the inspector's menu.
+			GameObject lastMenuObject = GameObject.Find(_lastMenu);
+			if(lastMenuObject != null) {
+				_currentMenu = lastMenuObject.GetComponent<MenuGroupScript>();
+			}
 		}
 		if((this._currentMenu != null)) {
 			ActivateMenu(_currentMenu);
@@ -94,8 +97,11 @@ public class MenuNavigationScript : MonoBehaviour {
 	private IEnumerator ActivateMenuCoroutine(MenuGroupScript mgs)
 	{
 		if(mgs != null) {
-			// The old menu is disabled before the wait so its exit clip plays during waitSeconds.
-			_currentMenu.enabled = false;
+			// The old menu, if any, is disabled before the wait so its exit clip plays during
+			// waitSeconds.
+			if(_currentMenu != null) {
+				_currentMenu.enabled = false;
+			}
 			if(!_backIsParent && _previousMenus.Count > 0) {
 				// Going back to the newest history entry pops it; any other target pushes the
 				// current menu, trimming the oldest first so the list stays near maxHistory.
@@ -120,13 +126,13 @@ public class MenuNavigationScript : MonoBehaviour {
 			
 	        // Don't render back/home button if we're at the start menu
 	        if (_currentMenu._parentMenu == null) {
-	            // Both buttons must be assigned here, although Start tolerates them being null.
-	            SetActiveButton(_backButton.gameObject, false);
-	            SetActiveButton(_homeButton.gameObject, false);
+	            // A button left unassigned is skipped, as in Start.
+	            if(_backButton != null) SetActiveButton(_backButton.gameObject, false);
+	            if(_homeButton != null) SetActiveButton(_homeButton.gameObject, false);
 	        }
 			else {
-				SetActiveButton(_homeButton.gameObject, true);
-	        	SetActiveButton(_backButton.gameObject, true);
+				if(_homeButton != null) SetActiveButton(_homeButton.gameObject, true);
+	        	if(_backButton != null) SetActiveButton(_backButton.gameObject, true);
 			}
 			
 			// Activate the current menu, finally
@@ -144,10 +150,10 @@ public class MenuNavigationScript : MonoBehaviour {
 	private static void SetActiveButton(GameObject elt, bool b)
 	{
 		if (elt.renderer != null) {
-		    if (b && elt.animation != null) { // When rendering buttons
+		    if (b) { // When rendering buttons
 		        // A button already visible and not animating is left alone, so repeated calls do
 		        // not restart its entrance.
-		        if (!elt.renderer.enabled || elt.animation.isPlaying) {
+		        if (!elt.renderer.enabled || (elt.animation != null && elt.animation.isPlaying)) {
 		            if (elt.animation != null && elt.animation["buttonEntrance"]!=null) {
 		                elt.animation.Play("buttonEntrance");
 		            }
@@ -159,7 +165,9 @@ public class MenuNavigationScript : MonoBehaviour {
 	                        foreach(Renderer rendChild in children) { rendChild.enabled = b; }
 	                    }
 						
-		                elt.animation.Stop();
+		                if (elt.animation != null) {
+		                    elt.animation.Stop();
+		                }
 		            }
 		        }
 		    } else if (!b) { // Removing buttons

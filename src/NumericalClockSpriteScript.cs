@@ -27,9 +27,11 @@ public class NumericalClockSpriteScript : MonoBehaviour
 
 	void Update()
 	{
+		// The time is read once, so the three fields show the same instant.
+		DateTime now = DateTime.Now;
 		if (_hourText != null)
 		{
-			_hourText.Text = DateTime.Now.Hour.ToString();
+			_hourText.Text = now.Hour.ToString();
 			// Pads single digits so 7 becomes "07" and the fields keep a fixed width.
 			if (_hourText.Text.Length == 1)
 			{
@@ -39,7 +41,7 @@ public class NumericalClockSpriteScript : MonoBehaviour
 
 		if (_minuteText != null)
 		{
-			_minuteText.Text = DateTime.Now.Minute.ToString();
+			_minuteText.Text = now.Minute.ToString();
 			if (_minuteText.Text.Length == 1)
 			{
 				_minuteText.Text = "0" + _minuteText.Text;
@@ -48,7 +50,7 @@ public class NumericalClockSpriteScript : MonoBehaviour
 
 		if (_secondText != null)
 		{
-			_secondText.Text = DateTime.Now.Second.ToString();
+			_secondText.Text = now.Second.ToString();
 			if (_secondText.Text.Length == 1)
 			{
 				_secondText.Text = "0" + _secondText.Text;

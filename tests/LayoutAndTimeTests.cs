@@ -180,10 +180,13 @@ public class LayoutAndTimeTests : SceneTest
 
 	private static GIFLikeTextureAnimationScript Gif(bool looping)
 	{
-		var gif = Plane("Gif", 0, 0).AddComponent<GIFLikeTextureAnimationScript>();
+		GameObject plane = Plane("Gif", 0, 0);
+		plane.SetActive(false);
+		var gif = plane.AddComponent<GIFLikeTextureAnimationScript>();
 		gif._switchingTextures = new[] { new Texture2D(1, 1), new Texture2D(1, 1) };
 		gif._timeBetweenTextures = 0.5f;
 		gif._looping = looping;
+		plane.SetActive(true);
 		return gif;
 	}
 

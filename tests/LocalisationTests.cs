@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +17,23 @@ public class LocalisationTests : SceneTest
 	{
 		Assert.Equal("Play", LocalisationKit.Instance.Translate("French", "English", "Jouer"));
 		Assert.Equal("12:30", LocalisationKit.Instance.Translate("French", "English", "12:30"));
+	}
+
+	[Fact]
+	public void ATableWithAnEmptyCellAndARepeatedTextStillLoadsAndTranslates()
+	{
+		string file = Path.Combine(AppContext.BaseDirectory, "Resources", "LocFile.txt");
+		string shipped = File.ReadAllText(file);
+		File.WriteAllText(file, "French;Jouer;Retour;Lire\r\nEnglish;Play;Back;Play\r\nSpanish;;Volver;Leer\r\n");
+		try
+		{
+			Assert.Equal("Back", LocalisationKit.Instance.Translate("French", "English", "Retour"));
+			Assert.Equal("Jouer", LocalisationKit.Instance.Translate("French", "Spanish", "Jouer"));
+		}
+		finally
+		{
+			File.WriteAllText(file, shipped);
+		}
 	}
 
 	[Fact]
@@ -52,11 +71,16 @@ public class LocalisationTests : SceneTest
 	}
 
 	[Fact]
-	public void SetLanguageSavesItsLanguageOnStart()
+	public void SetLanguageSavesItsLanguageOnStartAndTranslatesToASavedOne()
 	{
 		new GameObject("Language").AddComponent<SetLanguageScript>()._currentLanguage = "Spanish";
 		Player.Frame();
 		Assert.Equal("Spanish", PlayerPrefs.GetString("Language"));
+		TextMesh label = Label("Jouer");
+		new GameObject("French scene").AddComponent<SetLanguageScript>()._currentLanguage = "French";
+		Player.Frame();
+		Assert.Equal("Spanish", PlayerPrefs.GetString("Language"));
+		Assert.Equal("Jugar", label.text);
 	}
 
 	[Fact]

@@ -95,6 +95,7 @@ public class MenuTests : SceneTest
 		Frames(60);
 		navigator.ActivateMenu(sound);
 		Frames(60);
+		Assert.True(navigator._homeButton.renderer.enabled);
 		Player.Key(KeyCode.Escape);
 		Frames(60);
 		Assert.Same(options, navigator._currentMenu);
@@ -150,6 +151,22 @@ public class MenuTests : SceneTest
 		Assert.True(options.enabled);
 	}
 
+	[Fact]
+	public void MenuNavigationWorksWithoutButtonsAndSkipsAnUnknownRememberedMenu()
+	{
+		MenuNavigationScript.LastMenu = "Gone";
+		var home = Menu<MenuGroupScript>("Home", null);
+		var options = Menu<MenuGroupScript>("Options", home);
+		var navigator = new GameObject("Navigation").AddComponent<MenuNavigationScript>();
+		navigator._currentMenu = home;
+		Frames(60);
+		Assert.True(home.enabled);
+		navigator.ActivateMenu(options);
+		Frames(60);
+		Assert.True(options.enabled);
+		Assert.DoesNotContain("Exception", _log.ToString());
+	}
+
 	private static DraggableMenuScript List(bool autoScroll)
 	{
 		GameObject panel = Plane("List", 0, 0);
@@ -169,6 +186,7 @@ public class MenuTests : SceneTest
 	{
 		DraggableMenuScript list = List(false);
 		var events = Record(Plane("Item", 2, 0).AddComponent<ClickablePlaneScript>());
+		Plane("Toggle", -2, 0).AddComponent<ToggleablePlaneScript>();
 		Player.Frame();
 		Down(0, 0);
 		Player.MouseMove(265, 480);
@@ -178,8 +196,26 @@ public class MenuTests : SceneTest
 		Player.MouseMove(225, 800);
 		Player.Frame();
 		Assert.Equal(2, list.transform.position.y);
-		Up(0, 2);
+		Up(0, 5);
+		Player.MouseMove(225, 400);
+		Player.Frame();
+		Assert.Equal(2, list.transform.position.y);
 		Assert.Equal("X", events());
+		Assert.DoesNotContain("Exception", _log.ToString());
+	}
+
+	[Fact]
+	public void DraggableMenuHoldsItsBoundsUnderAMovedParent()
+	{
+		DraggableMenuScript list = List(false);
+		Transform parent = new GameObject("Scroller").transform;
+		list.transform.parent = parent;
+		parent.position = new Vector3(0, 1, 0);
+		Player.Frame();
+		Down(0, 1);
+		Player.MouseMove(225, 800);
+		Player.Frame();
+		Assert.Equal(2, list.transform.localPosition.y);
 	}
 
 	[Fact]
