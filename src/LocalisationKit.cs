@@ -51,14 +51,14 @@ public class LocalisationKit
         var SeparateLanguage = from word in lines select new { Head = word.Split(";".ToCharArray()).First(), Tail = word.Split(";".ToCharArray()) };
         // The French row is the reference that every column is keyed by. First throws if no such
         // row exists.
-        var english = SeparateLanguage.First(s => s.Head.Equals("French"));
+        var french = SeparateLanguage.First(s => s.Head.Equals("French"));
         foreach (var currentLanguage in SeparateLanguage)
         {
             _languages.Add(currentLanguage.Head, new Dictionary<String, String>());
             _languagesInverted.Add(currentLanguage.Head, new Dictionary<String, String>());
             // Columns past the shorter of the two rows are ignored and empty cells are skipped. So
             // a language can hold fewer entries than the reference.
-            for (var i = 1; i < english.Tail.Count() && i < currentLanguage.Tail.Count(); i++)
+            for (var i = 1; i < french.Tail.Count() && i < currentLanguage.Tail.Count(); i++)
             {
                 if (currentLanguage.Tail.ElementAt(i).Equals(String.Empty))
                 {
@@ -70,8 +70,8 @@ public class LocalisationKit
                 {
                     Debug.Log(currentLanguage.Head + "   " + i + "   -   " + currentLanguage.Tail.ElementAt(i));
                 }
-                _languagesInverted[currentLanguage.Head][currentLanguage.Tail.ElementAt(i)] = english.Tail.ElementAt(i);
-                _languages[currentLanguage.Head][english.Tail.ElementAt(i)] = currentLanguage.Tail.ElementAt(i);
+                _languagesInverted[currentLanguage.Head][currentLanguage.Tail.ElementAt(i)] = french.Tail.ElementAt(i);
+                _languages[currentLanguage.Head][french.Tail.ElementAt(i)] = currentLanguage.Tail.ElementAt(i);
             }
         }
     }
@@ -102,15 +102,15 @@ public class LocalisationKit
         // changes.
         if (oldLanguage.Equals(newLanguage) || (_languages[oldLanguage].Count != _languages[newLanguage].Count)) return;
         // FindObjectsOfTypeAll also returns inactive objects.
-        var ret = Resources.FindObjectsOfTypeAll(typeof(TextMesh)).Cast<TextMesh>();
+        var textMeshes = Resources.FindObjectsOfTypeAll(typeof(TextMesh)).Cast<TextMesh>();
 
-        foreach (var current in ret)                           // UnityEngine.TextMesh traduction
+        foreach (var current in textMeshes)                    // UnityEngine.TextMesh traduction
         {
             current.text = this.Translate(oldLanguage, newLanguage, current.text);
         }
-        var ret2 = Resources.FindObjectsOfTypeAll(typeof(SpriteText)).Cast<SpriteText>();
+        var spriteTexts = Resources.FindObjectsOfTypeAll(typeof(SpriteText)).Cast<SpriteText>();
 
-        foreach (var current in ret2)                           // SpriteText traduction
+        foreach (var current in spriteTexts)                   // SpriteText traduction
         {
             current.Text = this.Translate(oldLanguage, newLanguage, current.Text);
         }
