@@ -27,7 +27,7 @@ public class AffectedByRatioScript : MonoBehaviour
 	{
 		// Compares cross-products to avoid a division; exact float equality means any tiny
 		// difference counts as changed.
-		return (!(_originalHeight * Screen.width == _originalWidth * Screen.height));
+		return _originalHeight * Screen.width != _originalWidth * Screen.height;
 	}
 
 }

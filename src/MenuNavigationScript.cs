@@ -78,7 +78,7 @@ public class MenuNavigationScript : MonoBehaviour {
 				_currentMenu = lastMenuObject.GetComponent<MenuGroupScript>();
 			}
 		}
-		if((this._currentMenu != null)) {
+		if(_currentMenu != null) {
 			ActivateMenu(_currentMenu);
 		}
 	}
@@ -196,7 +196,7 @@ public class MenuNavigationScript : MonoBehaviour {
 		// The click handler is switched with visibility so hidden buttons cannot be pressed.
 		ClickablePlaneScript cps = elt.GetComponent<ClickablePlaneScript>();
 		if(cps != null) {
-			elt.GetComponent<ClickablePlaneScript>().enabled = b;
+			cps.enabled = b;
 		}
 	}
 }

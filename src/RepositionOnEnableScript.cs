@@ -26,7 +26,7 @@ public class RepositionOnEnableScript : MonoBehaviour
 		if(_initialPositions != null)
 		{
 			foreach(var transformBase in _initialPositions)
-				transformBase.Key.transform.position = transformBase.Value;
+				transformBase.Key.position = transformBase.Value;
 		}
 	}
 }
