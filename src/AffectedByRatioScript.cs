@@ -21,7 +21,7 @@ public class AffectedByRatioScript : MonoBehaviour
 /// SCRIPT /// 
 
 	///<summary>
-	/// Querying wheter current device dimension ratio has been changed or not
+	/// Querying whether current device dimension ratio has been changed or not
 	///</summary>
 	public virtual bool HasRatioChanged()
 	{

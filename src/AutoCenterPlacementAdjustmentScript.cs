@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 /**
- * The pupose of this script is to adjust a gameobject after changing the Unity player size.
+ * The purpose of this script is to adjust a gameobject after changing the Unity player size.
  It is designed for front portrait orientation only.
  * It should be attached on any menu background root game object.
  */

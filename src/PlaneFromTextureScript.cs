@@ -104,27 +104,27 @@ public class PlaneFromTextureScript : MonoBehaviour
 			if(_mainMaterial == null || _mainMaterial.mainTexture == null)
 				return;
 	
-			// Half-extents normalised so the longer side spans 1 unit, e.g. 400x512 gives ratioX ≈
-			// 0.39 against a height of ±0.5.
-			float ratioX = _ratioX/_ratioY/2f;
-			float ratioY =  _ratioY/_ratioX/2f;
+			// Half-extents normalised so the longer side spans 1 unit, e.g. 400x512 gives
+			// halfWidth ≈ 0.39 against a height of ±0.5.
+			float halfWidth = _ratioX/_ratioY/2f;
+			float halfHeight =  _ratioY/_ratioX/2f;
 	
 			if(_portrait)
 			{
 				filter.sharedMesh.vertices = new Vector3[]{
-					new Vector3(-ratioX, 0.5f, 0),
-					new Vector3(ratioX, 0.5f, 0),
-					new Vector3(-ratioX, -0.5f, 0),
-					new Vector3(ratioX, -0.5f, 0),
+					new Vector3(-halfWidth, 0.5f, 0),
+					new Vector3(halfWidth, 0.5f, 0),
+					new Vector3(-halfWidth, -0.5f, 0),
+					new Vector3(halfWidth, -0.5f, 0),
 				};
 			}
 			else
 			{
 				filter.sharedMesh.vertices = new Vector3[]{
-					new Vector3(-0.5f, ratioY, 0),
-					new Vector3(0.5f, ratioY, 0),
-					new Vector3(-0.5f, -ratioY, 0),
-					new Vector3(0.5f, -ratioY, 0),
+					new Vector3(-0.5f, halfHeight, 0),
+					new Vector3(0.5f, halfHeight, 0),
+					new Vector3(-0.5f, -halfHeight, 0),
+					new Vector3(0.5f, -halfHeight, 0),
 				};
 			}
 			if(_squareTexture)

@@ -5,7 +5,7 @@ public class TranslateOnLoad : MonoBehaviour {
 	// If true, then object has been localized already
 	private bool _translated = false;
 	
-	// Initial langauge of scene - useful for debugging
+	// Initial language of scene - useful for debugging
 	public string _initialSceneLanguage = "English";
 	
 	private void Start()
